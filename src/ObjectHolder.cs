@@ -33,11 +33,11 @@ public class ObjectHolder : MonoBehaviour
         {
             if (currentObject.CompareTag("Horizontal"))
             {
-                MoveHorizontal((getPosition().x - startPos.x) % moveStepThresholdHorizontal);
+                MoveHorizontal(((getPosition().x - startPos.x) % moveStepThresholdHorizontal + moveStepThresholdHorizontal) % moveStepThresholdHorizontal);
             }
             else if (currentObject.CompareTag("Vertical"))
             {
-                MoveVertical((getPosition().y - startPos.y) % moveStepThresholdVertical);
+                MoveVertical(((getPosition().y - startPos.y) % moveStepThresholdVertical + moveStepThresholdVertical) % moveStepThresholdVertical);
             }
         }
     }

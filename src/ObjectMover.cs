@@ -60,9 +60,11 @@ public class ObjectMover : MonoBehaviour
     private void OnDragEnd()
     {
         mouseDown = false;
+        currentObject.fixPosition(initPos);
     }
 
     private void moveObject() {
-        currentObject.moveObject(Input.mousePosition);
+        if (!currentObject.isCollide(Input.mousePosition))
+            currentObject.moveObject(Input.mousePosition);
     }
 }

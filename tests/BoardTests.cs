@@ -37,4 +37,25 @@ public class BoardTests
         Assert.Equal(new[] { "0.00 0.00", "-4.10 2.05", "6.15 2.05", "-8.20 -6.15" },
             Player.Objects.Skip(1).Select(o => FormattableString.Invariant($"{o.transform.position.x:0.00} {o.transform.position.y:0.00}")));
     }
+
+    [Theory]
+    [InlineData("Car", 259, 320, 294, 320, 0, 2.05)]
+    [InlineData("Car", 259, 320, 224, 320, -8.2, 2.05)]
+    [InlineData("Car", 259, 320, 244, 320, -4.1, 2.05)]
+    [InlineData("Truck", 361, 320, 361, 285, 6.15, -2.05)]
+    public void A_released_block_snaps_to_the_nearest_cell(string block, int x, int y, int toX, int toY, double snappedX, double snappedY)
+    {
+        Vector3 snapped = Drag(block, $"down {x} {y}", $"move {toX} {toY}", $"up {toX} {toY}");
+        Assert.Equal(snappedX, snapped.x, 3);
+        Assert.Equal(snappedY, snapped.y, 3);
+    }
+
+    [Fact]
+    public void A_block_stops_at_the_block_in_its_way()
+    {
+        Vector3 car = Drag("Car", "down 259 320", "move 279 320", "move 299 320", "move 319 320", "move 339 320");
+        Assert.Equal(-0.1, car.x, 3);
+        Scenes.Frame("up 339 320");
+        Assert.Equal(0, Player.Objects.First(o => o.name == "Car").transform.position.x, 3);
+    }
 }
