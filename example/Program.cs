@@ -19,7 +19,7 @@ public static class Scenes
         return main;
     }
 
-    static GameObject Box(string name, string tag, float x, float y, float z, Vector3 size)
+    static GameObject Box(string name, float x, float y, float z, Vector3 size, string tag = "Untagged")
     {
         GameObject box = new GameObject(name);
         box.tag = tag;
@@ -33,10 +33,31 @@ public static class Scenes
     {
         Player.NewScene();
         MainCamera().AddComponent<ObjectMover>();
-        Box("Background", "Background", 0, 0, 1, new Vector3(24.6f, 24.6f, 0));
-        Box("Car", "Horizontal", -4.1f, 2.05f, 0, new Vector3(8.2f, 4.1f, 1));
-        Box("Truck", "Vertical", 6.15f, 2.05f, 0, new Vector3(4.1f, 12.3f, 1));
-        Box("Van", "Horizontal", -8.2f, -6.15f, 0, new Vector3(8.2f, 4.1f, 1));
+        Box("Background", 0, 0, 1, new Vector3(24.6f, 24.6f, 0), "Background");
+        Box("Car", -4.1f, 2.05f, 0, new Vector3(8.2f, 4.1f, 1), "Horizontal");
+        Box("Truck", 6.15f, 2.05f, 0, new Vector3(4.1f, 12.3f, 1), "Vertical");
+        Box("Van", -8.2f, -6.15f, 0, new Vector3(8.2f, 4.1f, 1), "Horizontal");
+    }
+
+    // The rating dialog, its fields set while it is inactive; then it is shown, and OnEnable runs.
+    public static void RateDialog()
+    {
+        Player.NewScene();
+        MainCamera();
+        GameObject dialog = new GameObject("Review");
+        dialog.SetActive(false);
+        Review review = dialog.AddComponent<Review>();
+        review.Stars = new GameObject[5];
+        for (int i = 0; i < 5; i++)
+        {
+            review.Stars[i] = Box("Star" + (i + 1), 5 * i - 10, 5, -1, new Vector3(4, 4, 0));
+            review.Stars[i].AddComponent<MeshRenderer>();
+        }
+        review.Rate = Box("rate", 0, -5, -1, new Vector3(10, 4, 0));
+        review.Contact = Box("rate", 0, -5, -1, new Vector3(10, 4, 0));
+        Box("Cross", 12, 12, -1, new Vector3(4, 4, 0));
+        review.BundleId = "com.example.carunblock";
+        dialog.SetActive(true);
     }
 
     public static void Frame(string line)
@@ -48,7 +69,10 @@ public static class Scenes
 
     public static void Main(string[] args)
     {
-        Board();
+        if (args.Length > 0 && args[0] == "review")
+            RateDialog();
+        else
+            Board();
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -20,6 +20,12 @@ public class Review : MonoBehaviour
         Contact.SetActive(false);
         Rate.SetActive(true);
     }
+    void Update(){
+        RaycastHit hit;
+        if(Input.GetMouseButtonDown(0) && Physics.Raycast(Camera.main.ScreenPointToRay(Input.mousePosition), out hit)){
+            TouchedOnStar(hit.collider.gameObject.name);
+        }
+    }
     void TouchedOnStar(string name){
         if(name != LastName  && name != "Cross"){ 
             
@@ -93,7 +99,7 @@ public class Review : MonoBehaviour
     void RateFunc(){
         if(LastName =="Star5" || LastName =="Star4" ||  LastName =="Star3" ){
                     PlayerPrefs.SetInt("Israte",1);
-        Application.OpenURL("market://details?id=YOUR_PACKAGE_ID");
+        Application.OpenURL("market://details?id=" + BundleId);
             }else{
                 Debug.Log("Rate");
                  Application.OpenURL("mailto:" + email + "?subject=" 

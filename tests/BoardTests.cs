@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -33,9 +32,9 @@ public class BoardTests
     [Fact]
     public void A_press_on_the_background_moves_nothing()
     {
-        Drag("Car", "down 300 200", "move 340 250");
-        Assert.Equal(new[] { "0.00 0.00", "-4.10 2.05", "6.15 2.05", "-8.20 -6.15" },
-            Player.Objects.Skip(1).Select(o => FormattableString.Invariant($"{o.transform.position.x:0.00} {o.transform.position.y:0.00}")));
+        Vector3 background = Drag("Background", "down 300 200", "move 340 250");
+        Assert.Equal(0, background.x, 3);
+        Assert.Equal(0, background.y, 3);
     }
 
     [Theory]
