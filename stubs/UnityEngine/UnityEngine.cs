@@ -164,8 +164,9 @@ public static class Physics
                         exit = float.NegativeInfinity;
                     continue;
                 }
-                enter = Math.Max(enter, Math.Min((low - start) / step, (high - start) / step));
-                exit = Math.Min(exit, Math.Max((low - start) / step, (high - start) / step));
+                float toLow = (low - start) / step, toHigh = (high - start) / step;
+                enter = Math.Max(enter, Math.Min(toLow, toHigh));
+                exit = Math.Min(exit, Math.Max(toLow, toHigh));
             }
             if (enter >= 0 && enter <= exit && enter <= nearest)
             {
