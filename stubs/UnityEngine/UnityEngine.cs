@@ -227,8 +227,10 @@ public static class Player
             if (!script.gameObject.activeSelf)
                 continue;
             if (!script.started)
+            {
+                script.started = true;
                 script.Call("Start");
-            script.started = true;
+            }
             script.Call("Update");
         }
         Input.down = Input.up = false;
