@@ -55,7 +55,7 @@ public class ObjectHolder : MonoBehaviour
     public bool isCollide(Vector3 pos) {
         if (currentObject.CompareTag("Horizontal"))
         {
-            if (pos.x < initMousePos.x)
+            if (Camera.main.ScreenToWorldPoint(pos).x - diffrence < getPosition().x)
             {
                 return isCollideOnSide(-Vector3.right, 0);
             }
@@ -67,7 +67,7 @@ public class ObjectHolder : MonoBehaviour
         }
         else if (currentObject.CompareTag("Vertical"))
         {
-            if (pos.y < initMousePos.y)
+            if (Camera.main.ScreenToWorldPoint(pos).y - diffrence < getPosition().y)
             {
                 return isCollideOnSide(-Vector3.up, 1);
             }

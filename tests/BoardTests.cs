@@ -56,5 +56,9 @@ public class BoardTests
         Assert.Equal(-0.1, car.x, 3);
         Scenes.Frame("up 339 320");
         Assert.Equal(0, Player.Objects.First(o => o.name == "Car").transform.position.x, 3);
+
+        // Stopped there, it follows the mouse back before the mouse is back over the press point.
+        car = Drag("Car", "down 259 320", "move 299 320", "move 339 320", "move 290 320");
+        Assert.Equal(-1, car.x, 3);
     }
 }
