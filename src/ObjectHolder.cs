@@ -55,25 +55,27 @@ public class ObjectHolder : MonoBehaviour
     public bool isCollide(Vector3 pos) {
         if (currentObject.CompareTag("Horizontal"))
         {
-            if (Camera.main.ScreenToWorldPoint(pos).x - diffrence < getPosition().x)
+            float move = Camera.main.ScreenToWorldPoint(pos).x - diffrence - getPosition().x;
+            if (move < 0)
             {
-                return isCollideOnSide(-Vector3.right, 0);
+                return isCollideOnSide(-Vector3.right, 0, -move);
             }
             else
             {
-                return isCollideOnSide(Vector3.right, 0);
+                return isCollideOnSide(Vector3.right, 0, move);
             }
 
         }
         else if (currentObject.CompareTag("Vertical"))
         {
-            if (Camera.main.ScreenToWorldPoint(pos).y - diffrence < getPosition().y)
+            float move = Camera.main.ScreenToWorldPoint(pos).y - diffrence - getPosition().y;
+            if (move < 0)
             {
-                return isCollideOnSide(-Vector3.up, 1);
+                return isCollideOnSide(-Vector3.up, 1, -move);
             }
             else
             {
-                return isCollideOnSide(Vector3.up, 1);
+                return isCollideOnSide(Vector3.up, 1, move);
             }
 
         }
@@ -109,7 +111,7 @@ public class ObjectHolder : MonoBehaviour
         return Input.mousePosition.y - initMousePos.y;
     }
 
-    private bool isCollideOnSide(Vector3 side, int type)
+    private bool isCollideOnSide(Vector3 side, int type, float move)
     {
         float distance;
         if (type == 0)
@@ -121,8 +123,8 @@ public class ObjectHolder : MonoBehaviour
             distance = (currentObject.GetComponent<BoxCollider>().size.y) / 2;
         }
         Ray ray = new Ray(getPosition(), side);
-        Debug.DrawRay(getPosition(), side * (distance + 0.5f), Color.red, 1);
-        if (Physics.Raycast(ray, distance + 0.5f))
+        Debug.DrawRay(getPosition(), side * (distance + Mathf.Max(move, 0.5f)), Color.red, 1);
+        if (Physics.Raycast(ray, distance + Mathf.Max(move, 0.5f)))
         {
             return true;
         }

@@ -60,5 +60,9 @@ public class BoardTests
         // Stopped there, it follows the mouse back before the mouse is back over the press point.
         car = Drag("Car", "down 259 320", "move 299 320", "move 339 320", "move 290 320");
         Assert.Equal(-1, car.x, 3);
+
+        // Nor does one long move carry it into or past that block.
+        car = Drag("Car", "down 259 320", "move 380 320");
+        Assert.Equal(-4.1, car.x, 3);
     }
 }

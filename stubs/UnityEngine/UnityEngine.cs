@@ -188,6 +188,11 @@ public static class Input
     public static bool GetMouseButtonUp(int button) => button == 0 && up;
 }
 
+public static class Mathf
+{
+    public static float Max(float a, float b) => Math.Max(a, b);
+}
+
 public static class Debug
 {
     public static void Log(object message) => Console.WriteLine(message);
