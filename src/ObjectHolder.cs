@@ -20,7 +20,7 @@ public class ObjectHolder : MonoBehaviour
         } else {
             diffrence = Camera.main.ScreenToWorldPoint(initMousePos).y - getPosition().y;
         }
-        prevMousePos = new Vector3(0, 0, 0);
+        prevMousePos = Vector3.zero;
     }
 
     public GameObject getCurrentObject()
