@@ -40,7 +40,7 @@ public class Review : MonoBehaviour
             
             Stars[0].GetComponent<MeshRenderer>().enabled=true;
             if(LastName == "Star5" || LastName == "Star4" || LastName == "Star3"){
-               Rate.gameObject.SetActive(true);
+               Rate.SetActive(true);
                Contact.SetActive(false);
             }
             else{

@@ -35,7 +35,6 @@ public class GameObject
     public string tag = "Untagged";
     public bool activeSelf { get; private set; } = true;
     public Transform transform { get; }
-    public GameObject gameObject => this;
 
     public GameObject(string name)
     {
