@@ -10,7 +10,7 @@ public class Review : MonoBehaviour
     public string subject = "CarUnblock Rate";
     public string body = "body";
     public GameObject Rate;
-    string LastName;
+    string LastStarName;
     public string BundleId;
     public GameObject Contact;
     public Sprite RateB;
@@ -27,11 +27,11 @@ public class Review : MonoBehaviour
         }
     }
     void TouchedOnStar(string name){
-        if(name != LastName  && name != "Cross"){ 
+        if(name != LastStarName  && name != "Cross"){ 
             
             Debug.Log(": " + name);
             if(name != "rate"){ 
-            LastName = name;
+            LastStarName = name;
             }
             foreach(GameObject Star in Stars){
             Star.GetComponent<MeshRenderer>().enabled=false;
@@ -39,7 +39,7 @@ public class Review : MonoBehaviour
             }
             
             Stars[0].GetComponent<MeshRenderer>().enabled=true;
-            if(LastName == "Star5" || LastName == "Star4" || LastName == "Star3"){
+            if(LastStarName == "Star5" || LastStarName == "Star4" || LastStarName == "Star3"){
                Rate.SetActive(true);
                Contact.SetActive(false);
             }
@@ -97,7 +97,7 @@ public class Review : MonoBehaviour
    
 
     void RateFunc(){
-        if(LastName =="Star5" || LastName =="Star4" ||  LastName =="Star3" ){
+        if(LastStarName =="Star5" || LastStarName =="Star4" ||  LastStarName =="Star3" ){
                     PlayerPrefs.SetInt("Israte",1);
         Application.OpenURL("market://details?id=" + BundleId);
             }else{
