@@ -8,17 +8,17 @@ public class ObjectHolder : MonoBehaviour
     private float moveStepThresholdVertical = 4.1f;
     private Vector3 initMousePos;
     private Vector3 prevMousePos;
-    private float diffrence;
+    private float difference;
 	
     public void setCurrentObject(GameObject thisObject)
     {
         currentObject = thisObject;
         initMousePos = Input.mousePosition;
         if (currentObject.CompareTag("Horizontal")) {
-            diffrence = Camera.main.ScreenToWorldPoint(initMousePos).x - getPosition().x;
+            difference = Camera.main.ScreenToWorldPoint(initMousePos).x - getPosition().x;
 
         } else {
-            diffrence = Camera.main.ScreenToWorldPoint(initMousePos).y - getPosition().y;
+            difference = Camera.main.ScreenToWorldPoint(initMousePos).y - getPosition().y;
         }
         prevMousePos = Vector3.zero;
     }
@@ -55,7 +55,7 @@ public class ObjectHolder : MonoBehaviour
     public bool isCollide(Vector3 pos) {
         if (currentObject.CompareTag("Horizontal"))
         {
-            float move = Camera.main.ScreenToWorldPoint(pos).x - diffrence - getPosition().x;
+            float move = Camera.main.ScreenToWorldPoint(pos).x - difference - getPosition().x;
             if (move < 0)
             {
                 return isCollideOnSide(-Vector3.right, 0, -move);
@@ -68,7 +68,7 @@ public class ObjectHolder : MonoBehaviour
         }
         else if (currentObject.CompareTag("Vertical"))
         {
-            float move = Camera.main.ScreenToWorldPoint(pos).y - diffrence - getPosition().y;
+            float move = Camera.main.ScreenToWorldPoint(pos).y - difference - getPosition().y;
             if (move < 0)
             {
                 return isCollideOnSide(-Vector3.up, 1, -move);
@@ -92,12 +92,12 @@ public class ObjectHolder : MonoBehaviour
             if (currentObject.transform.CompareTag("Horizontal"))
             {
                 curScreenPoint.y = getPosition().y;
-                curScreenPoint.x = curScreenPoint.x - diffrence;
+                curScreenPoint.x = curScreenPoint.x - difference;
             }
             else if (currentObject.transform.CompareTag("Vertical"))
             {
                 curScreenPoint.x = getPosition().x;
-                curScreenPoint.y = curScreenPoint.y - diffrence;
+                curScreenPoint.y = curScreenPoint.y - difference;
             }
             curScreenPoint.z = getPosition().z;
            
